@@ -1,0 +1,10 @@
+// Part of the HOTween replacement: the easing curves.
+namespace Holoville.HOTween
+{
+    public enum EaseType
+    {
+        Linear,
+        EaseOutQuad,
+        EaseOutBounce
+    }
+}

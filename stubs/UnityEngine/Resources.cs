@@ -1,0 +1,27 @@
+// Stand-in for Unity's Resources: a file under Resources/ beside the program, by its path without extension.
+using System;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        public static Object Load(string path)
+        {
+            var full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+            var folder = Path.GetDirectoryName(full);
+            if (!Directory.Exists(folder))
+            {
+                return null;
+            }
+            var file = Directory.GetFiles(folder, Path.GetFileName(full) + ".*").FirstOrDefault();
+            return file == null ? null : Asset(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file), File.ReadAllBytes(file));
+        }
+
+        internal static Object Asset(string name, string extension, byte[] bytes)
+        {
+            return new TextAsset(name, bytes);
+        }
+    }
+}

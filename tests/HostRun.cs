@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+/// <summary>
+/// Runs the example host on a scene, as the README's start command does, and returns what it printed.
+/// </summary>
+public static class HostRun
+{
+    public static string RunIn(string saveFolder, string scene, params string[] commands)
+    {
+        var start = new ProcessStartInfo("dotnet", "Example.dll " + scene + " \"" + saveFolder + "\"")
+        {
+            WorkingDirectory = AppContext.BaseDirectory,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+        };
+        using (var process = Process.Start(start))
+        {
+            var output = process.StandardOutput.ReadToEndAsync();
+            foreach (var command in commands)
+            {
+                process.StandardInput.WriteLine(command);
+            }
+            process.StandardInput.Close();
+            process.WaitForExit();
+            return output.Result;
+        }
+    }
+
+    public static string Run(string scene, params string[] commands)
+    {
+        return RunIn(NewSaveFolder(), scene, commands);
+    }
+
+    public static string NewSaveFolder()
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "slots-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        return folder;
+    }
+
+    /// <summary>
+    /// The line that "show" printed for the object, the last one when it was shown more than once.
+    /// </summary>
+    public static string Line(string output, string name)
+    {
+        return output.Split('\n').Select(l => l.Trim()).LastOrDefault(l => l.StartsWith(name + " "));
+    }
+}
