@@ -10,6 +10,9 @@ public static class Scenes
     private static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
     {
         { "Barrel", Barrel },
+        { "FindPair", BonusScenes.FindPair },
+        { "HiLo", BonusScenes.HiLo },
+        { "MegaWheel", BonusScenes.MegaWheel },
     };
 
     public static IEnumerable<string> Names
@@ -31,6 +34,39 @@ public static class Scenes
         gameObject.transform.SetParent(parent, false);
         gameObject.transform.localPosition = new Vector3(x, y, 0f);
         return gameObject;
+    }
+
+    public static T Add<T>(string name, Transform parent = null, float x = 0f, float y = 0f) where T : Component
+    {
+        return Make(name, parent, x, y).AddComponent<T>();
+    }
+
+    public static tk2dTextMesh Text(string name, Transform parent, float x = 0f, float y = 0f)
+    {
+        var text = Add<tk2dTextMesh>(name, parent, x, y);
+        text.gameObject.AddComponent<Renderer>();
+        return text;
+    }
+
+    public static tk2dSprite Sprite(string name, Transform parent, string sprite, float x = 0f, float y = 0f)
+    {
+        var result = Add<tk2dSprite>(name, parent, x, y);
+        result.gameObject.AddComponent<Renderer>();
+        result.SetSprite(sprite);
+        return result;
+    }
+
+    public static tk2dUIItem Button(string name, Transform parent, float x = 0f, float y = 0f)
+    {
+        var button = Sprite(name, parent, name, x, y).gameObject.AddComponent<tk2dUIItem>();
+        return button;
+    }
+
+    public static GameObject Prefab(string name)
+    {
+        var prefab = new GameObject(name);
+        FrameLoop.MakePrefab(prefab);
+        return prefab;
     }
 
     private static void Barrel()

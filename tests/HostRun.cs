@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using Newtonsoft.Json.Linq;
 
 /// <summary>
 /// Runs the example host on a scene, as the README's start command does, and returns what it printed.
@@ -39,6 +40,23 @@ public static class HostRun
         var folder = Path.Combine(Path.GetTempPath(), "slots-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
         return folder;
+    }
+
+    /// <summary>
+    /// A save folder holding the NewUser resource as changed by the test.
+    /// </summary>
+    public static string SaveUser(Action<JObject> change)
+    {
+        var user = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "NewUser.json")));
+        change(user);
+        var folder = NewSaveFolder();
+        File.WriteAllText(Path.Combine(folder, "user.json"), user.ToString());
+        return folder;
+    }
+
+    public static JObject SavedUser(string folder)
+    {
+        return JObject.Parse(File.ReadAllText(Path.Combine(folder, "user.json")));
     }
 
     /// <summary>

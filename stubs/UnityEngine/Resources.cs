@@ -19,8 +19,15 @@ namespace UnityEngine
             return file == null ? null : Asset(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file), File.ReadAllBytes(file));
         }
 
+        /// <summary>
+        /// Makes the asset a file holds from its extension: a sound or, else, a text asset.
+        /// </summary>
         internal static Object Asset(string name, string extension, byte[] bytes)
         {
+            if (extension == ".wav")
+            {
+                return new AudioClip { name = name };
+            }
             return new TextAsset(name, bytes);
         }
     }

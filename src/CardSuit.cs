@@ -1,0 +1,7 @@
+public enum CardSuit
+{
+    Club,
+    Diamond,
+    Heart,
+    Spade
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Engine
+{
+    public interface IBonusView
+    {
+        event Action OnComplete;
+
+        void Reset();
+    }
+}

@@ -1,0 +1,5 @@
+public enum HiLoChoice
+{
+    High,
+    Low
+}

@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Engine;
+using Xunit;
+
+/// <summary>
+/// Tests that call into a scene the example built in this process; they run one at a time.
+/// </summary>
+public class InProcessTests
+{
+    private class HiLoViewRecorder : IHiLoBonusView
+    {
+        public readonly List<int> Cards = new List<int>();
+        public readonly List<int> Rungs = new List<int>();
+        public bool Higher;
+        public bool Lower;
+        public double? Over;
+
+        public event Action OnComplete;
+        public event Action OnDisplayCompleted;
+        public event Action<HiLoChoice> OnHiLoChoice;
+
+        public void Init(List<double> winTable)
+        {
+        }
+
+        public void DisplayValue(int value, bool initial, bool success)
+        {
+            Cards.Add(value);
+        }
+
+        public void SetButtonState(bool higher, bool lower, bool highSelected, bool lowSelected)
+        {
+            Higher = higher;
+            Lower = lower;
+        }
+
+        public void UpdateRewards(int pos)
+        {
+            Rungs.Add(pos);
+        }
+
+        public void GameOver(double amount)
+        {
+            Over = amount;
+        }
+
+        public void Reset()
+        {
+        }
+
+        public void Choose(HiLoChoice choice)
+        {
+            OnHiLoChoice(choice);
+            OnDisplayCompleted();
+        }
+    }
+
+    [Fact]
+    public void HiLoMachineFollowsTheLadderRules()
+    {
+        var table = new List<double> { 10, 20, 30 };
+        var config = new HiLoConfig(new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{\"WinTable\":[10,20,30]}")));
+        for (int round = 0; round < 200; round++)
+        {
+            var view = new HiLoViewRecorder();
+            var machine = new HiLoBonusMachine(config);
+            machine.Start(view);
+            Assert.False(view.Higher || view.Lower);
+            view.Choose(HiLoChoice.High);
+            while (view.Over == null)
+            {
+                var card = view.Cards[view.Cards.Count - 1];
+                Assert.Equal(card < 14, view.Higher);
+                Assert.Equal(card > 2, view.Lower);
+                view.Choose(view.Higher ? HiLoChoice.High : HiLoChoice.Low);
+            }
+            for (int i = 1; i < view.Cards.Count; i++)
+            {
+                Assert.InRange(view.Cards[i], 2, 14);
+                Assert.NotEqual(view.Cards[i - 1], view.Cards[i]);
+            }
+            Assert.Equal(Enumerable.Range(1, view.Rungs.Count), view.Rungs);
+            Assert.Equal(table[view.Rungs.Count], view.Over);
+            Assert.Equal(table[view.Rungs.Count], machine.Win);
+            Assert.True(view.Rungs.Count == 2 || view.Cards.Count == view.Rungs.Count + 2);
+        }
+    }
+
+    [Fact]
+    public void MegaWheelLeavesTheLabelsWhenThePayoutCountDoesNotMatch()
+    {
+        Scenes.Build("MegaWheel");
+        var view = UnityEngine.Object.FindObjectOfType<MegaWheelBonusView>();
+        var log = new StringWriter();
+        Console.SetOut(log);
+        view.Populate(new List<double> { 1, 2, 3 });
+        Assert.Contains("MegaWheel Config defines 3 items on the wheel but the wheel prefab has 8 Payout Textfields", log.ToString());
+        Assert.All(view.PayoutText, t => Assert.Equal(string.Empty, t.text));
+    }
+}
