@@ -56,7 +56,8 @@ public static class Program
             Scenes.Build(level);
             return;
         }
-        Console.WriteLine("level " + level);
+        var target = UnityEngine.Object.FindObjectOfType<LoadTarget>();
+        Console.WriteLine("level " + level + (target == null ? string.Empty : " machine=" + target.MachineName + " type=" + target.LoadType + " highRoller=" + target.IsHighRoller));
     }
 
     /// <summary>

@@ -13,6 +13,7 @@ public static class Scenes
         { "FindPair", BonusScenes.FindPair },
         { "HiLo", BonusScenes.HiLo },
         { "MegaWheel", BonusScenes.MegaWheel },
+        { "VIPLounge", LoungeScene.VIPLounge },
     };
 
     public static IEnumerable<string> Names

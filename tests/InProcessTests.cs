@@ -90,6 +90,26 @@ public class InProcessTests
     }
 
     [Fact]
+    public void VIPTierFollowsThePointsAndTheLastSeenTierIsSaved()
+    {
+        var tiers = PlatformConstants.GetConfig<VIPConfig>().Tiers;
+        var user = new User();
+        Assert.Equal(0, user.CalculateVIPTier(tiers));
+        user.AddVIPPoints(4999, "test");
+        Assert.Equal(1, user.CalculateVIPTier(tiers));
+        user.AddVIPPoints(1, "test");
+        Assert.Equal(2, user.CalculateVIPTier(tiers));
+        user.AddVIPPoints(50000, "other");
+        Assert.Equal(3, user.CalculateVIPTier(tiers));
+        Assert.Equal(5000, user.Stats.VIPPointInflow["test"]);
+        Assert.Equal(-1, user.LastSeenVIPTier());
+        user.SetLastSeenVIPTier(2);
+        var saved = Newtonsoft.Json.JsonConvert.DeserializeObject<User>(Newtonsoft.Json.JsonConvert.SerializeObject(user));
+        Assert.Equal(2, saved.LastSeenVIPTier());
+        Assert.Equal(55000, saved.GetVIPPoints());
+    }
+
+    [Fact]
     public void MegaWheelLeavesTheLabelsWhenThePayoutCountDoesNotMatch()
     {
         Scenes.Build("MegaWheel");

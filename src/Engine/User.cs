@@ -9,6 +9,7 @@ namespace Engine
         public UserStats Stats = new UserStats();
         public UserLevel Level = new UserLevel();
         public double Credits;
+        public BundleConfig LastBundleConfig = new BundleConfig();
 
         /// <summary>
         /// The resource by name, added with a count of 0 when the user has none.

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Coroutine: steps an IEnumerator once a frame, waiting on what it yields
-// (null, WaitForSeconds, another Coroutine) and running nested IEnumerators in place.
+// (null, WaitForSeconds, another Coroutine, a WWW) and running nested IEnumerators in place.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -70,6 +70,10 @@ namespace UnityEngine
             if (waitingOn is Coroutine)
             {
                 return ((Coroutine)waitingOn).done;
+            }
+            if (waitingOn is WWW)
+            {
+                return ((WWW)waitingOn).isDone;
             }
             return true;
         }
