@@ -18,6 +18,7 @@ public static class Program
         }
         Application.persistentDataPath = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "slots-save");
         Directory.CreateDirectory(Application.persistentDataPath);
+        Engine.AdManager.Instance.HasFullScreenAdReady = Environment.GetEnvironmentVariable("AD_READY") == "1";
         FrameLoop.LevelLoaded += OnLevelLoaded;
         Scenes.Build(args[0]);
         string line;
@@ -100,6 +101,11 @@ public static class Program
             line += " rot=" + transform.localRotation.eulerAngles;
         }
         var text = gameObject.GetComponent<tk2dTextMesh>();
+        var audio = gameObject.GetComponent<AudioSource>();
+        if (audio != null)
+        {
+            line += " audio=" + audio.clip.name + " volume=" + audio.volume;
+        }
         if (text != null)
         {
             line += " text=\"" + text.text.Replace("\n", "\\n") + "\"";

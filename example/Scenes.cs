@@ -14,6 +14,8 @@ public static class Scenes
         { "HiLo", BonusScenes.HiLo },
         { "MegaWheel", BonusScenes.MegaWheel },
         { "VIPLounge", LoungeScene.VIPLounge },
+        { "Lobby", LobbyScene.Lobby },
+        { "LobbyLoader", LobbyScene.Lobby },
     };
 
     public static IEnumerable<string> Names

@@ -11,12 +11,21 @@ public static class HostRun
 {
     public static string RunIn(string saveFolder, string scene, params string[] commands)
     {
+        return RunWith(AppContext.BaseDirectory, null, saveFolder, scene, commands);
+    }
+
+    /// <summary>
+    /// Runs the program in the given folder, with the ad setting the host reads.
+    /// </summary>
+    public static string RunWith(string programFolder, string adReady, string saveFolder, string scene, params string[] commands)
+    {
         var start = new ProcessStartInfo("dotnet", "Example.dll " + scene + " \"" + saveFolder + "\"")
         {
-            WorkingDirectory = AppContext.BaseDirectory,
+            WorkingDirectory = programFolder,
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
         };
+        start.Environment["AD_READY"] = adReady;
         using (var process = Process.Start(start))
         {
             var output = process.StandardOutput.ReadToEndAsync();
@@ -33,6 +42,23 @@ public static class HostRun
     public static string Run(string scene, params string[] commands)
     {
         return RunIn(NewSaveFolder(), scene, commands);
+    }
+
+    /// <summary>
+    /// A copy of the program whose GameConfig resource the test has changed.
+    /// </summary>
+    public static string ProgramWithGameConfig(Func<string, string> change)
+    {
+        var folder = NewSaveFolder();
+        foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories))
+        {
+            var copy = Path.Combine(folder, Path.GetRelativePath(AppContext.BaseDirectory, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.Copy(file, copy);
+        }
+        var config = Path.Combine(folder, "Resources", "GameConfig.json");
+        File.WriteAllText(config, change(File.ReadAllText(config)));
+        return folder;
     }
 
     public static string NewSaveFolder()

@@ -2,7 +2,7 @@ namespace Engine
 {
     /// <summary>
     /// A machine's bundle: a "Remote" one is downloaded before the machine loads. Variant, when
-    /// set, is the "Bundles" experiment bucket it is for.
+    /// set, is the "Bundles" experiment bucket it is for, as in LobbyLayoutConfig.
     /// </summary>
     public class BundleDescription
     {

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Engine.Config;
+
 namespace Engine
 {
     /// <summary>
@@ -23,5 +26,11 @@ namespace Engine
         /// Where the machine bundles are served; a relative file:// path is under the program's folder.
         /// </summary>
         public string AssetBundleBaseURL;
+        public ManagedGameConfig ManagedGameConfig = new ManagedGameConfig();
+        public List<WheelReward> WheelRewards = new List<WheelReward>();
+        public Dictionary<string, double> WheelRewardPayouts = new Dictionary<string, double>();
+        public List<string> ProgressiveJackpotConfigs = new List<string>();
+        public CrossPromotion CrossPromotion;
+        public Sale Sale;
     }
 }

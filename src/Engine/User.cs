@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Engine
@@ -10,6 +11,12 @@ namespace Engine
         public UserLevel Level = new UserLevel();
         public double Credits;
         public BundleConfig LastBundleConfig = new BundleConfig();
+        public DateTime LastCollection;
+        public double DailyBonusMinuteDuration;
+        public double DailyBonusAmount;
+        public double DailyBonusCreditBuff;
+        public double WinPoints;
+        public bool MuteMusic;
 
         /// <summary>
         /// The resource by name, added with a count of 0 when the user has none.
@@ -23,6 +30,27 @@ namespace Engine
                 Resources[name] = resource;
             }
             return resource;
+        }
+
+        /// <summary>
+        /// Credits the daily bonus and its buff once its period since LastCollection is over;
+        /// null while it is not.
+        /// </summary>
+        public Resource CollectBonus()
+        {
+            if (DateTime.Now - LastCollection < TimeSpan.FromMinutes(DailyBonusMinuteDuration))
+            {
+                return null;
+            }
+            var credit = new Resource { Name = "Credits", Count = DailyBonusAmount + DailyBonusCreditBuff };
+            Credits += credit.Count;
+            LastCollection = DateTime.Now;
+            return credit;
+        }
+
+        public void GrantWinPoints(double points)
+        {
+            WinPoints += points;
         }
 
         public void UpdateResource(Resource resource)

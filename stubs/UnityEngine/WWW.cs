@@ -12,14 +12,16 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Task<byte[]>> cache = new Dictionary<string, Task<byte[]>>();
         private readonly Task<byte[]> download;
+        private readonly string url;
 
         public WWW(string url)
-            : this(Fetch(url))
+            : this(url, Fetch(url))
         {
         }
 
-        private WWW(Task<byte[]> download)
+        private WWW(string url, Task<byte[]> download)
         {
+            this.url = url;
             this.download = download;
         }
 
@@ -30,7 +32,7 @@ namespace UnityEngine
             {
                 cache[key] = Fetch(url);
             }
-            return new WWW(cache[key]);
+            return new WWW(url, cache[key]);
         }
 
         public bool isDone
@@ -46,6 +48,11 @@ namespace UnityEngine
         public string error
         {
             get { return download.IsFaulted ? download.Exception.InnerException.Message : null; }
+        }
+
+        public Texture2D texture
+        {
+            get { return new Texture2D { name = Path.GetFileNameWithoutExtension(url) }; }
         }
 
         public AssetBundle assetBundle

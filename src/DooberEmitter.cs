@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks where coin doobers fly out from.
+/// </summary>
+public class DooberEmitter : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+namespace Engine
+{
+    public enum CarouselType
+    {
+        Card,
+        CrossPromo,
+        Sale
+    }
+}

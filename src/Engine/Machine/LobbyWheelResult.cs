@@ -1,0 +1,10 @@
+using Engine.Config;
+
+namespace Engine.Machine
+{
+    public class LobbyWheelResult
+    {
+        public WheelReward WheelReward;
+        public double CreditGain;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Engine
+{
+    public class Sale
+    {
+        public string Name;
+    }
+}

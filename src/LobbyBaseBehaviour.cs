@@ -1,0 +1,96 @@
+using System.Collections;
+using System.Collections.Generic;
+using Engine;
+using UnityEngine;
+
+/// <summary>
+/// What a lobby screen shares: the cross-promotion, the way into a machine and what runs once the
+/// lobby is ready.
+/// </summary>
+public abstract class LobbyBaseBehaviour : MonoBehaviour
+{
+    public GameObject CreditWinPrefab;
+    public DooberEmitter CreditEmitter;
+
+    protected float ScrollButtonInterval { get; set; }
+
+    public abstract tk2dUIScrollableArea BaseScrollArea { get; }
+
+    public virtual void Start()
+    {
+        CrossPromotion promo;
+        if (TryGetCrossPromo(out promo))
+        {
+            StartCoroutine(FetchPromoImage(promo));
+        }
+    }
+
+    private IEnumerator FetchPromoImage(CrossPromotion promo)
+    {
+        var www = new WWW(GetPromoImageURL(promo));
+        yield return www;
+        if (www.error != null)
+        {
+            Debug.LogError("Couldn't fetch the cross-promo image: " + www.error);
+            yield break;
+        }
+        ShowPromoImage(promo, www.texture);
+    }
+
+    protected abstract string GetPromoImageURL(CrossPromotion promo);
+
+    public abstract void ShowPromoImage(CrossPromotion promo, Texture2D texture);
+
+    public abstract void EmitCoinDoobers();
+
+    protected void PostStart()
+    {
+    }
+
+    public static bool TryGetCrossPromo(out CrossPromotion promo)
+    {
+        promo = GameConfig.Instance.CrossPromotion;
+        return promo != null;
+    }
+
+    protected void TriggerCrossPromo(CrossPromotion promo)
+    {
+        StatsManager.Instance.LogEvent("crossPromo", new Dictionary<string, object> { { "link", promo.Link } });
+        Application.OpenURL(promo.Link);
+    }
+
+    /// <summary>
+    /// Loads the machine in the Slot level; a remote bundle is downloaded first, with the card
+    /// showing its progress.
+    /// </summary>
+    protected void TransitionToSlot(BundleDescription bundle, DownloadableLobbyCard card)
+    {
+        StartCoroutine(LoadSlot(bundle, card));
+    }
+
+    private IEnumerator LoadSlot(BundleDescription bundle, DownloadableLobbyCard card)
+    {
+        if (bundle.LoadType == "Remote")
+        {
+            if (card.IsRemoteDownloading())
+            {
+                yield break;
+            }
+            var loader = new AssetBundleLoader();
+            loader.warmCache = true;
+            card.ShowDownloadProgress(loader);
+            yield return StartCoroutine(loader.LoadBundle(AssetBundleManager.GetBundleUrl(bundle), bundle.Version, bundle.Name + "Machine"));
+            card.EndDownloadProgress();
+        }
+        StatsManager.Instance.LogEvent("selectMachine", new Dictionary<string, object> { { "machine", bundle.Name } });
+        var target = FindObjectOfType<LoadTarget>();
+        target.MachineName = bundle.Name;
+        target.LoadType = bundle.LoadType;
+        Application.LoadLevel("Slot");
+    }
+
+    private void PostCollectionVideo()
+    {
+        Debug.Log("PostCollectionVideo: no video service here");
+    }
+}

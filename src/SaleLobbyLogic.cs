@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The sale's card in the lobby.
+/// </summary>
+public class SaleLobbyLogic : MonoBehaviour
+{
+    public tk2dUIItem SaleButton;
+}
