@@ -18,7 +18,7 @@ public static class LobbyScene
         ui.DialogManager = Scenes.Add<DialogManager>("Dialogs", ui.transform);
         var watchToEarn = Scenes.Prefab("WatchToEarnDialog").AddComponent<WatchToEarnDialog>();
         watchToEarn.PlacementText = Scenes.Text("Placement", watchToEarn.transform);
-        ui.DialogManager.Prefabs = new DialogView[] { watchToEarn };
+        ui.DialogManager.Prefabs = new DialogView[] { watchToEarn, VIPMemberDialog() };
         ui.Menu = Scenes.Add<OptionsMenu>("OptionsMenu", ui.transform);
         ui.Menu.MusicToggle = Scenes.Button("MusicToggle", ui.Menu.transform);
         ui.Menu.CloseButton = Scenes.Button("CloseMenu", ui.Menu.transform, 100f, 100f);
@@ -39,6 +39,7 @@ public static class LobbyScene
         lobby.WatchToEarnButton = Scenes.Button("WatchToEarnButton", uiRoot, 240f, -200f);
         lobby.WatchToEarnTimerText = Scenes.Text("WatchToEarnTimerText", lobby.WatchToEarnButton.transform);
         lobby.WatchToEarnButton.gameObject.SetActive(false);
+        lobby.VIPPassButton = Scenes.Button("VIPPassButton", uiRoot, -400f, 300f);
         lobby.DailyBonusCoinEmitter = Scenes.Add<DooberEmitter>("CoinEmitter", uiRoot, 240f, -160f);
         lobby.CreditEmitter = lobby.DailyBonusCoinEmitter;
         lobby.CreditView = Scenes.Add<CreditView>("Credits", uiRoot, 0f, 300f);
@@ -93,6 +94,39 @@ public static class LobbyScene
             Map(CarouselType.Sale, sale.gameObject),
         };
         lobby.Carousel = carousel;
+    }
+
+    private static VIPMemberDialog VIPMemberDialog()
+    {
+        var card = Scenes.Prefab("VIPMemberDialog").AddComponent<VIPMemberDialog>();
+        var transform = card.transform;
+        card.BackgroundSprite = Scenes.Make("CardBackground", transform).AddComponent<tk2dSlicedSprite>();
+        card.BackOfCardSprite = Scenes.Make("CardBack", transform).AddComponent<tk2dSlicedSprite>();
+        card.Icon = Scenes.Sprite("TierIcon", transform, "Bronze", 0f, 200f);
+        card.CloseButton = Scenes.Button("CloseCard", transform, 300f, 200f);
+        card.IntroView = new VIPIntroView { View = Scenes.Make("Intro", transform) };
+        card.IntroView.BannerText1 = Scenes.Text("Banner1", card.IntroView.View.transform);
+        card.IntroView.BannerText2 = Scenes.Text("Banner2", card.IntroView.View.transform, 0f, -40f);
+        card.IntroView.ContinueButton = Scenes.Button("Continue", card.IntroView.View.transform, 0f, -150f);
+        var main = Scenes.Make("Main", transform).transform;
+        card.MainView = new VIPMainView { View = main.gameObject, ExclusiveContentColumn = Scenes.Make("Exclusive", main, 250f, 0f) };
+        card.MainView.LevelName = Scenes.Text("LevelName", main, 0f, 150f);
+        card.MainView.PointsText = Scenes.Text("PointsText", main, 0f, 110f);
+        card.MainView.CurrentLevelIcon = Scenes.Sprite("CurrentLevelIcon", main, "Bronze", -200f, 70f);
+        card.MainView.NextLevelIcon = Scenes.Sprite("NextLevelIcon", main, "Silver", 200f, 70f);
+        card.MainView.ProgressBarSprite = Scenes.Make("ProgressBar", main, 0f, 70f).AddComponent<tk2dClippedSprite>();
+        card.MainView.Lines = Enumerable.Range(0, 5).Select(i =>
+        {
+            var line = Scenes.Add<VIPInfoLine>("Line" + i, main, 0f, i * -40f);
+            line.Icon = Scenes.Sprite("Icon", line.transform, "blank");
+            line.LevelName = Scenes.Text("Name", line.transform, 40f);
+            line.PointsRequiredText = Scenes.Text("Points", line.transform, 120f);
+            line.CreditBonusText = Scenes.Text("CreditBonus", line.transform, 200f);
+            line.DailyBonusText = Scenes.Text("DailyBonus", line.transform, 280f);
+            line.BackingHighlight = Scenes.Make("Highlight", line.transform);
+            return line;
+        }).ToArray();
+        return card;
     }
 
     private static LobbyCarousel.CarouselPrefabMap Map(CarouselType type, GameObject prefab)

@@ -52,13 +52,12 @@ public static class Program
 
     private static void OnLevelLoaded(string level)
     {
+        var target = UnityEngine.Object.FindObjectOfType<LoadTarget>();
+        Console.WriteLine("level " + level + (target == null ? string.Empty : " machine=" + target.MachineName + " type=" + target.LoadType + " highRoller=" + target.IsHighRoller));
         if (Scenes.Names.Contains(level))
         {
             Scenes.Build(level);
-            return;
         }
-        var target = UnityEngine.Object.FindObjectOfType<LoadTarget>();
-        Console.WriteLine("level " + level + (target == null ? string.Empty : " machine=" + target.MachineName + " type=" + target.LoadType + " highRoller=" + target.IsHighRoller));
     }
 
     /// <summary>

@@ -11,6 +11,7 @@ public abstract class LobbyBaseBehaviour : MonoBehaviour
 {
     public GameObject CreditWinPrefab;
     public DooberEmitter CreditEmitter;
+    public tk2dUIItem VIPPassButton;
 
     protected float ScrollButtonInterval { get; set; }
 
@@ -18,6 +19,16 @@ public abstract class LobbyBaseBehaviour : MonoBehaviour
 
     public virtual void Start()
     {
+        if (VIPPassButton != null)
+        {
+            VIPPassButton.OnClick += () =>
+            {
+                if (VIPMemberDialog.CanShowVIPContent())
+                {
+                    ShowVIPCard(false, VIPPassButton.transform.position);
+                }
+            };
+        }
         CrossPromotion promo;
         if (TryGetCrossPromo(out promo))
         {
@@ -43,8 +54,33 @@ public abstract class LobbyBaseBehaviour : MonoBehaviour
 
     public abstract void EmitCoinDoobers();
 
+    /// <summary>
+    /// Grants the VIP grandfather points once, and shows the VIP card with its intro when the
+    /// player has reached a tier not seen before.
+    /// </summary>
     protected void PostStart()
     {
+        if (!VIPMemberDialog.CanShowVIPContent())
+        {
+            return;
+        }
+        VIPMemberDialog.TryGrandFatherReward();
+        var user = UserManager.Instance.User;
+        var tier = user.CalculateVIPTier();
+        if (tier > user.LastSeenVIPTier())
+        {
+            ShowVIPCard(true, Vector3.zero);
+            user.SetLastSeenVIPTier(tier);
+            UserManager.Instance.Save();
+        }
+    }
+
+    private void ShowVIPCard(bool showIntro, Vector3 animateFrom)
+    {
+        var dialogs = FindObjectOfType<UILogic>().DialogManager;
+        var card = dialogs.CreateDialog<VIPMemberDialog>("VIPMemberDialog");
+        card.Init(showIntro, animateFrom, UserManager.Instance.User);
+        dialogs.Queue(card);
     }
 
     public static bool TryGetCrossPromo(out CrossPromotion promo)

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Engine;
 using Engine.Config;
 using System;
 

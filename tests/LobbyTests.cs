@@ -73,8 +73,9 @@ public class LobbyTests
         Assert.Null(HostRun.Line(shows[0], "UI"));
         var payouts = shows[0].Split('\n').Where(l => l.Contains("Payout")).Select(l => l.Split('"')[1]).ToArray();
         Assert.Equal(new[] { "1,000", "2,500", "5,000", "25,000" }, payouts);
-        var angle = -float.Parse(HostRun.Line(shows[1], "WheelDisc").Split(", ")[4].Split(')')[0]) - 1080;
-        var won = payouts[(int)(angle / 90)];
+        var turned = System.Text.RegularExpressions.Regex.Match(HostRun.Line(shows[1], "WheelDisc"), @"rot=\(0, 0, ([\d.]+)\)");
+        var angle = 360 - (turned.Success ? float.Parse(turned.Groups[1].Value) : 0);
+        var won = payouts[(int)Math.Round(angle / 90) % 4];
         Assert.Equal("WheelCredits (0, 300, 0) text=\"10,000\"", HostRun.Line(shows[1], "WheelCredits"));
         Assert.Equal("Credits (0, 300, 0) text=\"" + (10000 + double.Parse(won)).ToString("#,0") + "\"", HostRun.Line(shows[2], "Credits"));
         Assert.Null(HostRun.Line(shows[2], "WheelDisc"));

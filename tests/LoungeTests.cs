@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -28,7 +29,7 @@ public class LoungeTests
     [Fact]
     public void LoungeMachineWithoutABundleThrowsAndExitStillWorks()
     {
-        var folder = HostRun.SaveUser(u => ((JArray)u["LastBundleConfig"]["Bundles"]).RemoveAt(1));
+        var folder = HostRun.SaveUser(u => u["LastBundleConfig"]["Bundles"].First(b => (string)b["Name"] == "VIPDragon").Remove());
         var output = HostRun.RunIn(folder, "VIPLounge", "wait 0.1", "click ExitButton", "wait 0.1");
         Assert.Contains("InvalidOperationException: Machine \"VIPDragon\" from VIPLounge tab not found in bundles", output);
         Assert.Contains("level LobbyLoader", output);

@@ -32,5 +32,6 @@ namespace Engine
         public List<string> ProgressiveJackpotConfigs = new List<string>();
         public CrossPromotion CrossPromotion;
         public Sale Sale;
+        public List<VIPLevelPoints> VIPPoints;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Quaternion: it keeps the Euler angles, in degrees, and composes them by adding.
+// Stand-in for Unity's Quaternion: it keeps the Euler angles, in degrees from 0 to 360, and composes them by adding.
 namespace UnityEngine
 {
     public struct Quaternion
@@ -17,7 +17,12 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler)
         {
-            return new Quaternion { eulerAngles = euler };
+            return new Quaternion { eulerAngles = new Vector3(Wrap(euler.x), Wrap(euler.y), Wrap(euler.z)) };
+        }
+
+        private static float Wrap(float degrees)
+        {
+            return (degrees % 360f + 360f) % 360f;
         }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
