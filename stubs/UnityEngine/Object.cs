@@ -103,8 +103,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Copies what Unity serializes: public fields and [SerializeField] ones, declared below
-        /// the given base type.
+        /// Copies what Unity serializes: the public fields declared below the given base type.
         /// </summary>
         private static void CopyFields(object from, object to, Type stopAt, Dictionary<Object, Object> map)
         {
@@ -112,7 +111,7 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsInitOnly && !typeof(Delegate).IsAssignableFrom(field.FieldType))
+                    if (field.IsPublic && !field.IsInitOnly && !typeof(Delegate).IsAssignableFrom(field.FieldType))
                     {
                         field.SetValue(to, Remap(field.GetValue(from), map));
                     }

@@ -9,10 +9,5 @@ namespace UnityEngine
         {
             get { return 0.02f; }
         }
-
-        public static float time
-        {
-            get { return (float)FrameLoop.time; }
-        }
     }
 }
