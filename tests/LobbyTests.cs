@@ -95,7 +95,7 @@ public class LobbyTests
     [Fact]
     public void CarouselFiltersItsItemsAdvancesWrapsAndHandsOnClicks()
     {
-        var output = HostRun.Run("Lobby", "wait 0.1", "show", "wait 6.3", "show", "click CarouselRight", "wait 0.3", "click CarouselRight", "wait 0.3", "show",
+        var output = HostRun.Run("Lobby", "wait 0.3", "show", "wait 6.4", "show", "click CarouselRight", "wait 0.3", "click CarouselRight", "wait 0.3", "show",
             "click CarouselLeft", "wait 0.3", "show", "click CrossPromoCard(Clone)", "click SaleButton");
         var shows = output.Split("Camera (0, 0, 0)").Skip(1).ToArray();
         Assert.Contains("MachineCarouselCard(Clone) (0, -300, 0)\n          CrossPromoCard(Clone) (18, -300, 0)\n            PromoImage (18, -300, 0) sprite=OtherGame\n          SaleCard(Clone) (36, -300, 0)\n", shows[0]);
