@@ -110,6 +110,25 @@ public class InProcessTests
     }
 
     [Fact]
+    public void WheelPicksRewardsByWeightAndCreditsTheirPayouts()
+    {
+        UnityEngine.Application.persistentDataPath = HostRun.NewSaveFolder();
+        var config = GameConfig.Instance;
+        var user = new User();
+        var machine = new Engine.Machine.LobbyDailyBonusWheelMachine(config.WheelRewards, config.WheelRewardPayouts, new Random(7), user);
+        var counts = config.WheelRewards.ToDictionary(r => r.RewardType, r => 0);
+        for (int i = 0; i < 4000; i++)
+        {
+            var result = machine.Spin();
+            counts[result.WheelReward.RewardType]++;
+            Assert.Equal(config.WheelRewardPayouts[result.WheelReward.RewardType], result.CreditGain);
+        }
+        var total = config.WheelRewards.Sum(r => r.Weight);
+        Assert.All(config.WheelRewards, r => Assert.InRange(counts[r.RewardType] / 4000.0, r.Weight / (double)total - 0.03, r.Weight / (double)total + 0.03));
+        Assert.Equal(counts.Sum(c => c.Value * config.WheelRewardPayouts[c.Key]), user.Credits);
+    }
+
+    [Fact]
     public void MegaWheelLeavesTheLabelsWhenThePayoutCountDoesNotMatch()
     {
         Scenes.Build("MegaWheel");

@@ -23,8 +23,6 @@ namespace Engine
 
         public string MachineFilter { get; private set; }
 
-        public bool JackpotResetRunning { get; private set; }
-
         public void SetMachineFilter(string machine)
         {
             MachineFilter = machine;
@@ -32,13 +30,11 @@ namespace Engine
 
         public void StartJackpotResetLogic()
         {
-            JackpotResetRunning = true;
             Debug.Log("Jackpot reset logic started");
         }
 
         public void SuspendJackpotResetLogic()
         {
-            JackpotResetRunning = false;
             Debug.Log("Jackpot reset logic suspended");
         }
     }

@@ -13,12 +13,11 @@ namespace Engine
         }
 
         /// <summary>
-        /// Credits with thousands separators; abbreviate shortens millions to "M", showSign puts "+" before.
+        /// Credits with thousands separators and no decimals; no caller asks to abbreviate or sign.
         /// </summary>
         public static string CreditFormat(double amount, bool abbreviate, bool showSign, DecimalFormat format)
         {
-            var text = abbreviate && amount >= 1000000 ? (amount / 1000000).ToString("#,0.#") + "M" : amount.ToString("#,0");
-            return showSign ? "+" + text : text;
+            return amount.ToString("#,0");
         }
     }
 }
