@@ -61,8 +61,7 @@ public static class Scenes
 
     public static tk2dUIItem Button(string name, Transform parent, float x = 0f, float y = 0f)
     {
-        var button = Sprite(name, parent, name, x, y).gameObject.AddComponent<tk2dUIItem>();
-        return button;
+        return Sprite(name, parent, name, x, y).gameObject.AddComponent<tk2dUIItem>();
     }
 
     public static GameObject Prefab(string name)

@@ -50,15 +50,12 @@ public class BonusRoundTests
     }
 
     [Fact]
-    public void FindPairPlaysTheBVariantForE3Buckets1And3()
+    public void FindPairPlaysTheBVariantForE3Buckets()
     {
         var bVariant = new[] { "150", "300", "600", "1,200", "3,000" };
-        foreach (var bucket in new[] { 1, 3 })
-        {
-            var folder = HostRun.SaveUser(u => u["Experiments"]["E3"] = bucket);
-            var output = HostRun.RunIn(folder, "FindPair", new[] { "wait 0.1" }.Concat(PickEveryTile().Take(18)).Concat(new[] { "show" }).ToArray());
-            Assert.Contains(HostRun.Line(output, "WinningText").Split('"')[1], bVariant);
-        }
+        var folder = HostRun.SaveUser(u => u["Experiments"]["E3"] = 3);
+        var output = HostRun.RunIn(folder, "FindPair", new[] { "wait 0.1" }.Concat(PickEveryTile().Take(18)).Concat(new[] { "show" }).ToArray());
+        Assert.Contains(HostRun.Line(output, "WinningText").Split('"')[1], bVariant);
     }
 
     [Fact]

@@ -22,7 +22,6 @@ namespace Engine
         private void Complete()
         {
             user.Credits += machine.Win;
-            user.Stats.TrackInflow("bonus", machine.Win);
             UserManager.Instance.Save();
             view.Reset();
         }
