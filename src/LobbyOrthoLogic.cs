@@ -260,7 +260,10 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
             
             // The watch-to-earn button takes the daily bonus button's place while an ad is
             // available, and the countdown moves onto it.
-            this.WatchToEarnButton.gameObject.SetActive(canShowWTE);
+            if (this.WatchToEarnButton != null)
+            {
+                this.WatchToEarnButton.gameObject.SetActive(canShowWTE);
+            }
             this.DailyBonusButton.gameObject.SetActive(!canShowWTE);
 
             if (canShowWTE && this.WatchToEarnButton != null && this.WatchToEarnTimerText != null)
@@ -364,7 +367,7 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
                     }
 
                     // Add win points if needed.
-                    if (user.Credits - credit.Count < user.Level.LowBalanceThreshold0)
+                    if (user.Credits - credit.Count - bonus < user.Level.LowBalanceThreshold0)
                     {
                         user.GrantWinPoints(user.Level.WinPointsOnCollect);
                     }
@@ -438,7 +441,7 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
             return;
         }
 
-        if(this.WheelInstance.CreditView != null)
+        if(this.WheelInstance.CreditView != null && this.WheelMachine.CanSpin())
         {
             // The balance display is frozen so the credited reward appears only after the wheel
             // stops; SpinWheel resumes updates later.
@@ -519,9 +522,7 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
             // Populate the carousel data to ensure the cross-promo carousel is shown.
             this.Carousel.Populate(UserManager.Instance.User.LastBundleConfig.LobbyCarouselItems);
             this.Carousel.SetCrossPromoImage(promo, texture);
-            // A new handler is added on each downloaded image, so repeated downloads call
-            // TriggerCrossPromo more than once per click.
-            this.Carousel.OnCrossPromoClick += p => this.TriggerCrossPromo(p);
+            this.Carousel.OnCrossPromoClick = p => this.TriggerCrossPromo(p);
         }
     }
     
@@ -570,7 +571,7 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
 
         // estimate page width
         int pageOffset = (int)PageUnitWidth / 5; // 5 jumps
-        int shimmerX = VFXTick % pageOffset;
+        int shimmerX = VFXTick % 5;
 
         // start the horizontal shimmer
         GameObject vfxObject = VFXShimmerPool[idx1];

@@ -187,6 +187,10 @@ public class MegaWheelBonusView : BonusView, IBonusView
         {
             Debug.Log("MT - Stopped at speed: " + Speed + " with fixed update time of " + Time.deltaTime);
             IsSpinning = false;
+            if (OnComplete != null)
+            {
+                OnComplete();
+            }
         }
     }
 

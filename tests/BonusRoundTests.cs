@@ -80,11 +80,13 @@ public class BonusRoundTests
     [Fact]
     public void MegaWheelLabelsThePayoutsAndSpinsForEightSecondsIgnoringClicks()
     {
-        var output = HostRun.Run("MegaWheel", "wait 0.1", "show", "click SpinButton", "wait 4", "click SpinButton", "wait 3.8", "show", "wait 0.4", "show");
+        var folder = HostRun.NewSaveFolder();
+        var output = HostRun.RunIn(folder, "MegaWheel", "wait 0.1", "show", "click SpinButton", "wait 4", "click SpinButton", "wait 3.8", "show", "wait 0.4", "show");
         var labels = output.Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Label")).Take(8).Select(l => l.Split('"')[1]);
         Assert.Equal(new[] { "100", "500", "200", "1000", "300", "2000", "400", "5000" }, labels);
         var shows = output.Split("MegaWheelBonus (0, 0, 0)");
         Assert.DoesNotContain("MT - Stopped", shows[1]);
         Assert.Contains("MT - Stopped", shows[2]);
+        Assert.Equal(10000.0, (double)HostRun.SavedUser(folder)["Credits"]);
     }
 }

@@ -129,6 +129,18 @@ public class InProcessTests
     }
 
     [Fact]
+    public void LobbyCountsDownWithoutAWatchToEarnButton()
+    {
+        UnityEngine.Application.persistentDataPath = HostRun.NewSaveFolder();
+        Scenes.Build("Lobby");
+        var lobby = UnityEngine.Object.FindObjectOfType<LobbyOrthoLogic>();
+        lobby.WatchToEarnButton = null;
+        UserManager.Instance.User.LastCollection = DateTime.Now;
+        UnityEngine.FrameLoop.Run(0.1f);
+        Assert.Matches("^23:59:5[0-9]$", lobby.DailyBonusText.text);
+    }
+
+    [Fact]
     public void MegaWheelLeavesTheLabelsWhenThePayoutCountDoesNotMatch()
     {
         Scenes.Build("MegaWheel");
