@@ -133,7 +133,7 @@ public class LobbyCarousel : MonoBehaviour
                 }
             }
 
-            var cardGO = Instantiate(prefab) as GameObject;
+            var cardGO = Instantiate(prefab);
             cardGO.transform.parent = ScrollArea.contentContainer.transform;
             cardGO.transform.localPosition = new Vector3(offset, 0F, 0F);
 

@@ -90,7 +90,7 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
 
         for (var i = 0; i < this.Layouts.Count; i++)
         {
-            var page = Instantiate(this.LobbyPagePrefab) as LobbyPage;
+            var page = Instantiate(this.LobbyPagePrefab);
             page.transform.parent = this.PageContainer;
 
             page.Populate(this.Layouts[i]);
@@ -164,7 +164,7 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
             this.VFXShimmerPool = new GameObject[6];
             for(int i = 0; i < this.VFXShimmerPool.Length; i++)
             {
-                var shimmer = Instantiate(this.BackgroundShimmerVFX) as GameObject;
+                var shimmer = Instantiate(this.BackgroundShimmerVFX);
                 shimmer.SetActive(false);
                 this.VFXShimmerPool[i] = shimmer;
             }
@@ -399,7 +399,7 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
             {
                 // Created once on first use and only hidden afterwards, so handlers are attached
                 // only once.
-                this.WheelInstance = Instantiate(this.LobbyWheelPrefab) as LobbyWheel;
+                this.WheelInstance = Instantiate(this.LobbyWheelPrefab);
                 this.WheelInstance.transform.SetParent(WheelContainer.transform, false);
                 this.WheelInstance.UpdatePayouts(this.WheelMachine.GetPayoutMap());
                 if (this.WheelInstance.CreditView != null)

@@ -22,7 +22,7 @@ public class LobbyPage : MonoBehaviour
         Cards = new DownloadableLobbyCard[layout.Machines.Count];
         for (int i = 0; i < Cards.Length; i++)
         {
-            var card = Instantiate(CardPrefab) as DownloadableLobbyCard;
+            var card = Instantiate(CardPrefab);
             card.transform.parent = transform;
             card.transform.localPosition = new Vector3(i * CardSpacing, 0f, 0f);
             card.GetComponent<tk2dSprite>().SetSprite(layout.Machines[i]);

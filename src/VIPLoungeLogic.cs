@@ -70,7 +70,7 @@ public class VIPLoungeLogic : MonoBehaviour
                 {
                     throw new InvalidOperationException(string.Format("Machine \"{0}\" from VIPLounge tab not found in bundles", cardConfig.MachineName));
                 }
-                VIPLoungeCard loungeCard = Instantiate(LoungeCardPrefab) as VIPLoungeCard;
+                VIPLoungeCard loungeCard = Instantiate(LoungeCardPrefab);
                 loungeCard.transform.parent = LobbyCardHolder.transform;
                 // Cards sit 283 units apart at height 44, so the third card is at x 566.
                 loungeCard.transform.localPosition = new Vector3(pos, 44f, 0f);
