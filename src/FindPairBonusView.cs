@@ -5,7 +5,6 @@ using System.IO;
 
 using Engine;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 using UnityEngine;
 
@@ -150,10 +149,10 @@ public class FindPairBonusView : BonusView, IBonusView
             // HOTween animates the public FlashAmount property by name, so renaming it breaks the
             // flash.
             HOTween.To(this, 0.5f, new TweenParms().Prop("FlashAmount", 0.0f, false).OnComplete(
-            new TweenDelegate.TweenCallback(() =>
+            () =>
             {
                 ready = true;
-            })));
+            }));
             // An empty queue means this pick was the last winning entry and closes the pair.
             if (Winnings.Count == 0)
             {

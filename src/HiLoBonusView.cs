@@ -4,7 +4,6 @@ using System.IO;
 
 using Engine;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 
 using UnityEngine;
 
@@ -156,7 +155,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
             if (initial)
             {
                 HOTween.To(newCard.transform, 0.5f, new TweenParms().Prop("localPosition", newCardPos).OnComplete(
-                    new TweenDelegate.TweenCallback(() =>
+                    () =>
                     {
                         if (CurrentPlayingCard != null)
                         {
@@ -170,7 +169,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
                         {
                             OnDisplayCompleted();
                         }
-                    })));
+                    }));
             }
             else if (success)
             {
@@ -185,7 +184,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
                 showSequence.AppendInterval(0.5f);
                 showSequence.AppendCallback(() => HideResult());
                 showSequence.Append(HOTween.To(newCard.transform, 0.5f, new TweenParms().Prop("localPosition", newCardPos).OnComplete(
-                    new TweenDelegate.TweenCallback(() =>
+                    () =>
                     {
                         if (CurrentPlayingCard != null)
                         {
@@ -197,7 +196,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
                         {
                             OnDisplayCompleted();
                         }
-                    }))));
+                    })));
                 showSequence.Play();
                 SlotsAudioManager.Instance.PlaySound("CardSuccess", MachineName);
             }
@@ -281,7 +280,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
     {
         CurrentReward = pos;
         HOTween.To(RewardFrame.transform, 1.0f, new TweenParms().Prop("localPosition", RewardAmounts[pos].transform.localPosition + new Vector3(0, 0, -1)).OnComplete(
-            new TweenDelegate.TweenCallback(() =>
+            () =>
             {
                 // Rungs below pos show as reached, rungs above as unreached, and pos as current,
                 // all reset to scale 15.
@@ -307,7 +306,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
                     RewardAmounts[i].GetComponentInChildren<tk2dTextMesh>().scale = new Vector3(15, 15, 15);
                     RewardAmounts[i].GetComponentInChildren<tk2dTextMesh>().Commit();
                 }
-            })));
+            }));
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using UnityEngine;
 
 /// <summary>
@@ -29,12 +28,12 @@ public class PlayingCard : MonoBehaviour
             return;
         }
         HOTween.To(transform, 0.25f, new TweenParms().Prop("localRotation", new Vector3(0, 90, 0)).OnComplete(
-            new TweenDelegate.TweenCallback(() =>
+            () =>
             {
                 ShowFace(faceUp);
                 HOTween.To(transform, 0.25f, new TweenParms().Prop("localRotation", Vector3.zero).OnComplete(
-                    new TweenDelegate.TweenCallback(() => onDone())));
-            })));
+                    () => onDone()));
+            }));
     }
 
     private void ShowFace(bool faceUp)
