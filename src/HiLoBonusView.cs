@@ -328,8 +328,8 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
         }
         HiSprite.scale = Vector3.one;
         LoSprite.scale = Vector3.one;
-        HiSprite.color = new Color(1,1,1,1);
-        LoSprite.color = new Color(1, 1, 1, 1);
+        HiSprite.color = Color.white;
+        LoSprite.color = Color.white;
         if (higher)
         {
             highButton = HOTween.To(HiSprite, 0.5f, new TweenParms().Prop("scale", new Vector3(1.1f, 1.1f, 1.1f), false).Loops(-1, LoopType.Yoyo));

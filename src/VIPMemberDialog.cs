@@ -105,18 +105,18 @@ public class VIPMemberDialog : DialogView
         {
             Vector3 endPos = gameObject.transform.localPosition;
 
-            gameObject.gameObject.transform.localPosition = AnimatedFrom;
+            gameObject.transform.localPosition = AnimatedFrom;
 
-            HOTween.To(gameObject.gameObject.transform, .6f, new TweenParms().
+            HOTween.To(gameObject.transform, .6f, new TweenParms().
                 Prop("localPosition", endPos));
         }
 
         // The true flag makes the rotation relative, so the 360 degree turn ends where it started.
-        HOTween.To(gameObject.gameObject.transform, .55f, new TweenParms().
+        HOTween.To(gameObject.transform, .55f, new TweenParms().
             Prop("rotation", new Vector3(0, 360, 0), true).
             Ease(EaseType.Linear));
 
-        HOTween.To(gameObject.gameObject.transform, .6f, new TweenParms().
+        HOTween.To(gameObject.transform, .6f, new TweenParms().
             Prop("localScale", endScale)
             );
     }
@@ -131,15 +131,15 @@ public class VIPMemberDialog : DialogView
 
         if (AnimatedFrom != Vector3.zero)
         {
-            HOTween.To(gameObject.gameObject.transform, .6f, new TweenParms().
+            HOTween.To(gameObject.transform, .6f, new TweenParms().
                 Prop("localPosition", AnimatedFrom));
         }
 
-        HOTween.To(gameObject.gameObject.transform, .55f, new TweenParms().
+        HOTween.To(gameObject.transform, .55f, new TweenParms().
             Prop("rotation", new Vector3(0, -360, 0), true).
             Ease(EaseType.Linear));
 
-        HOTween.To(gameObject.gameObject.transform, .6f, new TweenParms().
+        HOTween.To(gameObject.transform, .6f, new TweenParms().
             Prop("localScale", endScale).
             OnComplete(() => Close()));
     }
@@ -150,14 +150,14 @@ public class VIPMemberDialog : DialogView
     /// </summary>
     private void AnimateFlipToMainView()
     {
-        HOTween.To(gameObject.gameObject.transform, .3f, new TweenParms().
+        HOTween.To(gameObject.transform, .3f, new TweenParms().
             Prop("rotation", new Vector3(0, 90, 0), true).
             OnComplete((t) =>
             {
                 MainView.Show(true);
                 IntroView.Show(false);
-                gameObject.gameObject.transform.rotation = Quaternion.AngleAxis(-90, Vector3.up);
-                HOTween.To(gameObject.gameObject.transform, .3f, new TweenParms().Prop("rotation", new Vector3(0, 0, 0)));
+                gameObject.transform.rotation = Quaternion.AngleAxis(-90, Vector3.up);
+                HOTween.To(gameObject.transform, .3f, new TweenParms().Prop("rotation", Vector3.zero));
             }));
     }
 
