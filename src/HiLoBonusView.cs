@@ -143,8 +143,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
                 break;
         }
         newCard.SetCard(valueList[value - 1], suit);
-        Vector3 cardPos = new Vector3(0.4401665f, 69.11105f, 1303.539f);
-        newCard.transform.localPosition = cardPos;
+        newCard.transform.localPosition = new Vector3(0.4401665f, 69.11105f, 1303.539f);
         // The first flip snaps the card face down at once; the second animates it face up and then
         // runs the outcome.
         newCard.FlipTo(false, () => { }, true);

@@ -459,11 +459,9 @@ public class LobbyOrthoLogic : LobbyBaseBehaviour
         IncentiveManager.Instance.FlushAndCreateDailyBonusIncentive();
         UserManager.Instance.User.Stats.TrackInflow("wheel", result.CreditGain);
 
-        var spin = this.SpinWheel(this.WheelInstance, result);
-        this.StartCoroutine(spin);
+        this.StartCoroutine(this.SpinWheel(this.WheelInstance, result));
 
-        var dailyBonustimer = this.UpdateDailyBonusTimer();
-        this.StartCoroutine(dailyBonustimer);
+        this.StartCoroutine(this.UpdateDailyBonusTimer());
     }
 
     /// <summary>

@@ -120,11 +120,10 @@ public class MegaWheelBonusView : BonusView, IBonusView
 
         // Sum works out to MaxDuration - durationOfDeceleration, so slowing starts that long
         // before the 8 s cutoff.
-        var whenToStopSpinning = timeToMaxSpeedInSeconds + durationAtFullSpeed + constantSpeedDuration;
-        WhenToStopSpinning = whenToStopSpinning;
-        if (whenToStopSpinning + durationOfDeceleration > MaxDuration)
+        WhenToStopSpinning = timeToMaxSpeedInSeconds + durationAtFullSpeed + constantSpeedDuration;
+        if (WhenToStopSpinning + durationOfDeceleration > MaxDuration)
         {
-            Debug.Log("MT - We have a problem: " + (whenToStopSpinning + durationOfDeceleration));
+            Debug.Log("MT - We have a problem: " + (WhenToStopSpinning + durationOfDeceleration));
         }
 
         IsSpinning = true;
@@ -143,8 +142,7 @@ public class MegaWheelBonusView : BonusView, IBonusView
         }
 
         // Inside FixedUpdate, Time.deltaTime returns the fixed step.
-        var timeElapsed = Time.deltaTime;
-        ElapsedTime += timeElapsed;
+        ElapsedTime += Time.deltaTime;
 
         if (!IsSlowing)
         {
