@@ -33,8 +33,8 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
     private bool ButtonsPressable = false;
     private PlayingCard CurrentPlayingCard;
     public int CurrentReward = 0;
-    private Tweener highButton;
-    private Tweener lowButton;
+    private Tweener highButtonPulse;
+    private Tweener lowButtonPulse;
 
     public event Action OnComplete;
     public event Action OnDisplayCompleted;
@@ -315,15 +315,15 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
     public void SetButtonState(bool higher, bool lower, bool highSelected, bool lowSelected)
     {
         // Kill the old pulses before building new ones so loops don't stack on the same sprite.
-        if (highButton != null)
+        if (highButtonPulse != null)
         {
-            highButton.Kill();
-            highButton = null;
+            highButtonPulse.Kill();
+            highButtonPulse = null;
         }
-        if (lowButton != null)
+        if (lowButtonPulse != null)
         {
-            lowButton.Kill();
-            lowButton = null;
+            lowButtonPulse.Kill();
+            lowButtonPulse = null;
         }
         HiSprite.scale = Vector3.one;
         LoSprite.scale = Vector3.one;
@@ -331,7 +331,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
         LoSprite.color = Color.white;
         if (higher)
         {
-            highButton = HOTween.To(HiSprite, 0.5f, new TweenParms().Prop("scale", new Vector3(1.1f, 1.1f, 1.1f), false).Loops(-1, LoopType.Yoyo));
+            highButtonPulse = HOTween.To(HiSprite, 0.5f, new TweenParms().Prop("scale", new Vector3(1.1f, 1.1f, 1.1f), false).Loops(-1, LoopType.Yoyo));
             HiButton.enabled = true;
         }
         else
@@ -345,7 +345,7 @@ public class HiLoBonusView : BonusView, IBonusView , IHiLoBonusView
 
         if (lower)
         {
-            lowButton = HOTween.To(LoSprite, 0.5f, new TweenParms().Prop("scale", new Vector3(1.1f, 1.1f, 1.1f), false).Loops(-1, LoopType.Yoyo));
+            lowButtonPulse = HOTween.To(LoSprite, 0.5f, new TweenParms().Prop("scale", new Vector3(1.1f, 1.1f, 1.1f), false).Loops(-1, LoopType.Yoyo));
             LoButton.enabled = true;
         }
         else
